@@ -53,10 +53,12 @@ public class singletonShare : MonoBehaviour {
         // The float casts prevent integer division; without them, any level below totalLevels
         // would give a percentage of 0.
         probabilityArrayGenerator((float)a / (float)totalLevels);
+        startEnemySpawn(enemyUnitProbability, enemyCount);
         tempCoinsCollected = 0;
         tempRank = 0;
-        // A starting balance of 250 or less is raised to 500, so every level starts with enough
-        // coins for at least a few units.
+        // The balance comes from the save; 250 or less is raised to 500, so every level starts with
+        // enough coins for at least a few units.
+        coinAmount = SaveData.Instance.Coins;
         if (coinAmount<= 250)
         {
             coinAmount = 500;
@@ -117,6 +119,7 @@ public class singletonShare : MonoBehaviour {
             
         }
         coinAmount = coinAmount + amount;
+        SaveData.Instance.Coins = coinAmount;
         levelCoinsText.text = "" + tempCoinsCollected;
         coinText.text = "" + coinAmount;
         setSpawnButtonInteraction();
@@ -127,6 +130,7 @@ public class singletonShare : MonoBehaviour {
         // Gives rank as level times coins per team member, rounded up. The float cast avoids
         // integer division, but a teamCount of 0 gives infinity.
         tempRank = Mathf.CeilToInt(GameManager.Instance.CurrentLevel * (tempCoinsCollected /(float)teamCount));
+        rankDisplay.text = "" + tempRank;
         if(tempRank >0)
         {
             GSF_SaveLoad.SaveProgress();
