@@ -91,15 +91,16 @@ public class ShooterScene
             .Select(i => spawner.transform.GetChild(i).gameObject).Where(b => b.activeSelf);
     }
 
-    /// <summary>The finger goes down, moves the pixels over a few frames and is lifted.</summary>
+    /// <summary>The finger goes down, moves the pixels at most 10 a frame and is lifted.</summary>
     public void Drag(float pixels)
     {
         Input.mousePosition = new Vector3(500, 300, 0);
         Input.mouseDown = true;
         Loop.Frame();
-        for (int i = 0; i < 4; i++)
+        int frames = 1 + (int)(Math.Abs(pixels) / 10);
+        for (int i = 0; i < frames; i++)
         {
-            Input.mousePosition.x += pixels / 4;
+            Input.mousePosition.x += pixels / frames;
             Loop.Frame();
         }
         Input.mouseUp = true;

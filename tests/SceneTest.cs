@@ -13,4 +13,15 @@ public abstract class SceneTest
         Loop.Clear();
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
     }
+
+    /// <summary>The example's scene of the shooter, with the level and weapon that the menus would
+    /// set, after its first frame.</summary>
+    protected static ShooterScene Play(int level, int weapon = 0)
+    {
+        ShooterScene scene = ShooterScene.Build();
+        GameManager.Instance.CurrentLevel = level;
+        GameManager.Instance.CurrentPlayer = weapon;
+        Loop.Frame();
+        return scene;
+    }
 }
