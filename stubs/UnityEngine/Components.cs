@@ -10,13 +10,12 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public bool isKinematic;
-        public float mass = 1;
         public Vector2 velocity;
 
-        /// <summary>No physics: the force changes the recorded velocity at once, in either mode.</summary>
+        /// <summary>No physics: the force adds to the recorded velocity at once, in either mode.</summary>
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
-            velocity += force * (1 / mass);
+            velocity += force;
         }
     }
 

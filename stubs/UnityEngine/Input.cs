@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine: the player's input, the clock, the log and the save folder. The
+// A stand-in for the Unity engine: the player's input, the log and the save folder. The
 // host sets the input before a frame; the presses of one frame clear after it.
 using System;
 using System.Collections.Generic;
@@ -28,12 +28,6 @@ namespace UnityEngine
             mouseDown = mouseUp = false;
             keyUp = KeyCode.None;
         }
-    }
-
-    public static class Time
-    {
-        public static float time => (float)Loop.now;
-        public static float deltaTime { get; internal set; }
     }
 
     public static class Debug

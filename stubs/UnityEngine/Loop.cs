@@ -48,7 +48,6 @@ namespace UnityEngine
         public static void Frame(float length = 0.02f)
         {
             now += length;
-            Time.deltaTime = length;
             List<MonoBehaviour> behaviours = Scene().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
             foreach (MonoBehaviour b in behaviours.Where(Live).Where(b => !b.started).ToList())
             {
