@@ -61,9 +61,6 @@ public class Spawner : MonoBehaviour {
             case 8:
             case 9:
             case 10:
-                // checkForNode may overwrite row and col again for cases 4 to 10 (setting 8 by
-                // 12), and the outer loops re-read row and col on each pass, so the grid that ends
-                // up built can be larger than what is set here.
                 row = 3;
                 col = 8;              
                 break;
@@ -139,13 +136,11 @@ public class Spawner : MonoBehaviour {
 
           /// <summary>
           /// Decides whether cell (i, j) gets a brick, using one pattern per level. On a miss it
-          /// also sets xOffset and in some cases row and col, and these side effects change the
-          /// layout the caller builds.
+          /// also sets xOffset, and this side effect changes the layout the caller builds.
           /// </summary>
           bool checkForNode(int i, int j)
         {
-               // Levels above 41 match no case and just return the last stored instantiateNode, so
-               // every cell in their default grid copies the result from the cell before it.
+               // Levels above 41 take the default, the noise pattern of levels 31 to 41.
                switch (GameManager.Instance.CurrentLevel - 1) 
                {
                          case 0:
@@ -197,8 +192,7 @@ public class Spawner : MonoBehaviour {
                             
                             instantiateNode = false;
                             xOffset = 5f;
-                            // Cases 3 to 10 reset row and col to 8 by 12 on every miss, overriding
-                            // the sizes set in Start while the loop is still running.
+                            // This sets again the 8 by 12 grid that Start gave case 3.
                             row = 8;
                             col = 12;
                             break;
@@ -214,8 +208,6 @@ public class Spawner : MonoBehaviour {
                           
                             instantiateNode = false;
                             xOffset = 5f;
-                            row = 8;
-                            col = 12;
                             break;
 
 
@@ -234,8 +226,6 @@ public class Spawner : MonoBehaviour {
                            
                             instantiateNode = false;
                             xOffset = 5f;
-                            row = 8;
-                            col = 12;
                             break;
 
 
@@ -248,8 +238,6 @@ public class Spawner : MonoBehaviour {
                                 }
                             instantiateNode = false;
                             xOffset = 5f;
-                            row = 8;
-                            col = 12;
                             break;
 
                           case 7:
@@ -263,8 +251,6 @@ public class Spawner : MonoBehaviour {
                             // Unlike its neighbours, case 7 sets a zero stagger, so its rows line
                             // up vertically.
                             xOffset =0f;
-                            row = 8;
-                            col = 12;
                             break;
 
                             case 8:
@@ -277,8 +263,6 @@ public class Spawner : MonoBehaviour {
                             
                             instantiateNode = false;
                             xOffset = 5f;
-                            row = 8;
-                            col = 12;
                             break;
 
 
@@ -292,8 +276,6 @@ public class Spawner : MonoBehaviour {
                            
                             instantiateNode = false;
                             xOffset = 5f;
-                            row = 8;
-                            col = 12;
                             break;
 
 
@@ -307,8 +289,6 @@ public class Spawner : MonoBehaviour {
                            
                             instantiateNode = false;
                             xOffset = 5f;
-                            row = 8;
-                            col = 12;
                             break;
 
                          case 11:
@@ -706,6 +686,7 @@ public class Spawner : MonoBehaviour {
                             break;
 
                         case 40:
+                        default:
                             if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
                                 {
                                     instantiateNode = true;

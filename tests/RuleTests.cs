@@ -28,5 +28,11 @@ public class RuleTests : SceneTest
         Loop.Clear();
         Assert.Equal(noise, Play(6).Bricks().Select(b => b.transform.position));
         Assert.Equal(noise.Count, GameManager.Instance.bricksCounter);
+
+        // Levels above 41, up to the 50 configured, take the same noise.
+        Loop.Clear();
+        int count = Play(45).Bricks().Count();
+        Assert.NotEqual(0, count);
+        Assert.Equal(count, GameManager.Instance.bricksCounter);
     }
 }
