@@ -7,12 +7,12 @@ public class userTranslate : MonoBehaviour {
     /// The pool has a fixed size of 24 bullets, and it is reused across volleys instead of being
     /// re-instantiated.
     /// </summary>
-    private GameObject[] tempBall = new GameObject[24];
+    private GameObject[] bullets = new GameObject[24];
     /// <summary>
     /// tempIc counts the bullets back in place, and tempInc2 counts the bullets shot.
     /// </summary>
-    public int tempIc, tempInc2; //tempIc counts the bullets back in place, tempInc2 counts the bullets shot
-    bool tncFull, allShot, pullDown;
+    public int tempIc, tempInc2;
+    bool bulletsOut, allShot, pullDown;
     public GameObject pullDownButton;
     public Transform bulletsStayPos, spawnerTransform;
     public Sprite[] guns;
@@ -53,14 +53,14 @@ public class userTranslate : MonoBehaviour {
                 break;
         }
        
-        for (int i=0;i<24;i++)  // creating my bullets
+        for (int i=0;i<bullets.Length;i++)  // creating my bullets
         {
-            tempBall[i] = Instantiate(ball, ball.transform.position, ball.transform.rotation, null);
+            bullets[i] = Instantiate(ball, ball.transform.position, ball.transform.rotation, null);
         }
         // The pool is cloned from the prefab first; after this, ball refers to the muzzle child,
         // which is used only as the firing position.
         ball = transform.GetChild(0).gameObject; // storing the child of PlayerWeapon(Bullet) into ball 
-        tempIc = tempBall.Length;
+        tempIc = bullets.Length;
         bulletsText.text = "" + tempIc;
         switch (weaponIndex)
         {
@@ -68,14 +68,14 @@ public class userTranslate : MonoBehaviour {
                     shootForce = 30000f;
                     // Every weapon fires the whole pool, so shotRepeatRate and the reload target
                     // are always 24.
-                    shotRepeatRate = tempBall.Length;
+                    shotRepeatRate = bullets.Length;
                     tempIc = shotRepeatRate;
                     bulletSize = 22f;
                 break;
 
             case 1://for konetta
                 shootForce = 60000f;
-                shotRepeatRate = tempBall.Length;
+                shotRepeatRate = bullets.Length;
                 tempIc = shotRepeatRate;
                 bulletSize = 42f;
                 break;
@@ -83,7 +83,7 @@ public class userTranslate : MonoBehaviour {
             case 2: //for stone
 
                 shootForce = 80000f; 
-                shotRepeatRate = tempBall.Length; 
+                shotRepeatRate = bullets.Length; 
                 tempIc = shotRepeatRate;
                 bulletSize = 50f;
                 break;
@@ -92,7 +92,7 @@ public class userTranslate : MonoBehaviour {
             case 3:
 
                 shootForce = 30000f;
-                shotRepeatRate = tempBall.Length;
+                shotRepeatRate = bullets.Length;
                 tempIc = shotRepeatRate;
                 bulletSize = 20f;
 
@@ -110,7 +110,7 @@ public class userTranslate : MonoBehaviour {
         {
             // Firing needs both an empty volley and the 2-second delay after reload to have
             // passed.
-            if (!tncFull && pullDown) // if I am not holding then I can shoot
+            if (!bulletsOut && pullDown) // if I am not holding then I can shoot
             {
                 ballShot();
             }
@@ -200,10 +200,10 @@ public class userTranslate : MonoBehaviour {
         GetComponent<Laser>().lr.enabled = false;
 
 
-        if (!tncFull) // if AllBalls are not full, we play audio and pullBack the attack animation
+        if (!bulletsOut) // if AllBalls are not full, we play audio and pullBack the attack animation
         {
             weaponSFX.Play();
-            tncFull = true; // stating holding is being done
+            bulletsOut = true; // stating holding is being done
             pullDown = false; // I am pulling down bullets so this is false
             GetComponent<Animator>().SetTrigger("shoot");
         }
@@ -220,13 +220,13 @@ public class userTranslate : MonoBehaviour {
         if (tempInc2 < shotRepeatRate)
         {
 
-            tempBall[tempInc2].transform.localScale = new Vector2(bulletSize, bulletSize);
-            tempBall[tempInc2].transform.position = ball.transform.position;
-            tempBall[tempInc2].transform.rotation = this.transform.localRotation;
-            tempBall[tempInc2].GetComponent<CircleCollider2D>().enabled = true;
+            bullets[tempInc2].transform.localScale = new Vector2(bulletSize, bulletSize);
+            bullets[tempInc2].transform.position = ball.transform.position;
+            bullets[tempInc2].transform.rotation = this.transform.localRotation;
+            bullets[tempInc2].GetComponent<CircleCollider2D>().enabled = true;
             // ForceMode2D.Impulse applies the force at once; this is why the forces here are so
             // large compared with the bullet mass.
-            tempBall[tempInc2].GetComponent<Rigidbody2D>().AddForce(transform.up * shootForce, ForceMode2D.Impulse);
+            bullets[tempInc2].GetComponent<Rigidbody2D>().AddForce(transform.up * shootForce, ForceMode2D.Impulse);
             tempIc--;
             tempInc2++;
             bulletsText.text = "" + (shotRepeatRate - tempInc2);
@@ -250,9 +250,9 @@ public class userTranslate : MonoBehaviour {
         for (int i = 0; i < shotRepeatRate; i++)
         {
 
-            tempBall[i].GetComponent<CircleCollider2D>().enabled = false; // stoping colliders
-            tempBall[i].SetActive(false);
-            tempBall[i].transform.position = bulletsStayPos.position; // sending them to starting position
+            bullets[i].GetComponent<CircleCollider2D>().enabled = false; // stoping colliders
+            bullets[i].SetActive(false);
+            bullets[i].transform.position = bulletsStayPos.position; // sending them to starting position
             updatetempInc(); // increase the tempIc
 
         }
@@ -267,10 +267,10 @@ public class userTranslate : MonoBehaviour {
         {
             for (int i = 0; i < shotRepeatRate; i++)
             {
-                tempBall[i].SetActive(true); // making them active
-                tempBall[i].GetComponent<CircleCollider2D>().enabled = false; // again stopping colliders
+                bullets[i].SetActive(true); // making them active
+                bullets[i].GetComponent<CircleCollider2D>().enabled = false; // again stopping colliders
             }
-            tncFull = false; // stating my stuff is not full now
+            bulletsOut = false; // stating my stuff is not full now
             GetComponent<Laser>().lr.enabled = true;
             // After each volley the spawner moves down 6 units, bringing the bricks closer to the
             // weapon.
