@@ -90,14 +90,14 @@ public class Spawner : MonoBehaviour {
                 // z is forced to 0 so each brick spawns on the 2D plane whatever depth
                 // spawnStartPoint has.
                 tempPos.z = 0;
-                if ((checkForNode(i, j)))
+                if (checkForNode(i, j))
                 {
                     
 
                     // Integer Random.Range excludes its upper bound, so each brick gets between 1
                     // and 20 hits.
                     temphitPoints = Random.Range(1, 21);
-                    GameObject tempBrick = Instantiate(ObjectToSpawn, tempPos, Quaternion.identity, transform) as GameObject;
+                    GameObject tempBrick = Instantiate(ObjectToSpawn, tempPos, Quaternion.identity, transform);
                     // The brick prefab must keep its label Text at child 0 of child 0;
                     // triggerPlayer writes the same path when a brick is hit.
                     tempBrick.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "" + temphitPoints;
@@ -217,7 +217,7 @@ public class Spawner : MonoBehaviour {
                             // the same level always gives the same layout. With level 6, cell (2,
                             // 3) samples at (0.257, 0.171), and a brick is placed when the noise
                             // is at least 0.5.
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 
@@ -280,7 +280,7 @@ public class Spawner : MonoBehaviour {
 
 
                         case 10:
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 
@@ -347,7 +347,7 @@ public class Spawner : MonoBehaviour {
                             break;
 
                         case 15:
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 
@@ -435,7 +435,7 @@ public class Spawner : MonoBehaviour {
                             break;
 
                         case 20:
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 
@@ -498,7 +498,7 @@ public class Spawner : MonoBehaviour {
                             break;
 
                         case 25:
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 
@@ -565,7 +565,7 @@ public class Spawner : MonoBehaviour {
                             break;
 
                         case 30:
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 
@@ -578,7 +578,7 @@ public class Spawner : MonoBehaviour {
 
 
                         case 31:
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 
@@ -590,7 +590,7 @@ public class Spawner : MonoBehaviour {
                             break;
 
                         case 32:
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 
@@ -602,7 +602,7 @@ public class Spawner : MonoBehaviour {
                             break;
 
                         case 33:
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 
@@ -614,7 +614,7 @@ public class Spawner : MonoBehaviour {
                             break;
 
                         case 34:
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 
@@ -626,7 +626,7 @@ public class Spawner : MonoBehaviour {
                             break;
                         
                         case 35:
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 
@@ -638,7 +638,7 @@ public class Spawner : MonoBehaviour {
                             break;
 
                         case 36:
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 
@@ -650,7 +650,7 @@ public class Spawner : MonoBehaviour {
                             break;
 
                         case 37:
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 
@@ -662,7 +662,7 @@ public class Spawner : MonoBehaviour {
                             break;
 
                         case 38:
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 
@@ -674,7 +674,7 @@ public class Spawner : MonoBehaviour {
                             break;
 
                         case 39:
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 
@@ -687,7 +687,7 @@ public class Spawner : MonoBehaviour {
 
                         case 40:
                         default:
-                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * ((GameManager.Instance.CurrentLevel / 70f))) >= 0.5f)
+                            if (Mathf.PerlinNoise(GameManager.Instance.CurrentLevel * (j / 70f), i * (GameManager.Instance.CurrentLevel / 70f)) >= 0.5f)
                                 {
                                     instantiateNode = true;
                                 

@@ -49,10 +49,9 @@ public class singletonShare : MonoBehaviour {
         // more than nine entries.
         UnitCosts = new int[] { 50, 150, 100, 250, 250, 350, 350,200,400 };
         enemyUnitProbability = new float[9];
-        int a = GameManager.Instance.CurrentLevel;
-        // The float casts prevent integer division; without them, any level below totalLevels
+        // The float cast prevents integer division; without it, any level below totalLevels
         // would give a percentage of 0.
-        probabilityArrayGenerator((float)a / (float)totalLevels);
+        probabilityArrayGenerator((float)GameManager.Instance.CurrentLevel / totalLevels);
         startEnemySpawn(enemyUnitProbability, enemyCount);
         tempCoinsCollected = 0;
         tempRank = 0;
@@ -85,7 +84,7 @@ public class singletonShare : MonoBehaviour {
                 timerAudio.SetActive(false);
                 unitCount++;
                 tempUnitCount++;
-                GameObject unittoSpawn = Instantiate(units[unitIndex], spawnPoint.position, spawnPoint.rotation);
+                Instantiate(units[unitIndex], spawnPoint.position, spawnPoint.rotation);
                 setCoins(-UnitCosts[unitIndex], false);
             }
             
@@ -225,7 +224,7 @@ public class singletonShare : MonoBehaviour {
             }
 
             // Needs one enemySpawnPoint for each enemy in enemyCount.
-            GameObject enemyTosPawn = Instantiate(enemyArray[enemyIndex], enemySpawnPoints[i].position, enemySpawnPoints[i].rotation);
+            Instantiate(enemyArray[enemyIndex], enemySpawnPoints[i].position, enemySpawnPoints[i].rotation);
         }
     }
 }
