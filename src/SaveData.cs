@@ -21,10 +21,10 @@ public class SaveData
 
     }
 
-    public SaveData(bool ads, int levels, int coins, bool[] weaponslock, float[] levelsStars)
+    public SaveData(bool ads, int level, int coins, bool[] weaponslock, float[] levelsStars)
     {
         RemoveAds = ads;
-        Level = levels;
+        Level = level;
         Coins = coins;
         // Arrays are kept by reference, not copied, so later changes the caller makes show up
         // here.

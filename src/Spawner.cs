@@ -736,23 +736,23 @@ public class Spawner : MonoBehaviour {
                 sumOfProbab = sumOfProbab + E;
             }
 
-            float rndmInt = 0f;
+            float randomValue = 0f;
             int enemyIndex = 0;
 
             for (int i = 0; i < enemyCount; i++)
             {
-                rndmInt = Random.value * sumOfProbab;
+                randomValue = Random.value * sumOfProbab;
 
                 for (int j = 0; j < probab.Length; j++)
                 {
-                    if (rndmInt < probab[j])
+                    if (randomValue < probab[j])
                     {
                         enemyIndex = j;
                         break;
                     }
                     else
                     {
-                        rndmInt -= probab[j];
+                        randomValue -= probab[j];
                     }
                 }
             }

@@ -203,23 +203,23 @@ public class singletonShare : MonoBehaviour {
             sumOfProbab = sumOfProbab + E;
         }
 
-        float rndmInt = 0f;
+        float randomValue = 0f;
         int enemyIndex = 0;
 
         for (int i = 0; i < enemyCount; i++)
         {
-            rndmInt = Random.value * sumOfProbab; // randomly take a value from the distribution
+            randomValue = Random.value * sumOfProbab; // randomly take a value from the distribution
 
             for (int j = 0; j < probab.Length; j++)
             {
-                if (rndmInt < probab[j])
+                if (randomValue < probab[j])
                 {
                     enemyIndex = j; // index of the arrayToSpawn according to probabilityArray
                     break;
                 }
                 else
                 {
-                    rndmInt -= probab[j];
+                    randomValue -= probab[j];
                 }
             }
 
